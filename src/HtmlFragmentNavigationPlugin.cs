@@ -11,7 +11,7 @@ public sealed class HtmlFragmentNavigationPlugin : INavigationPlugin
     // The list is built once and the same instance is returned on every call, so callers share it.
     _navigationItems = new[]
     {
-       new NavigationItem("TERCERS", 0, "Creditors form", "creditors_form", string.Empty)
+       new NavigationItem("TERCERS", 0, "Creditors form", "creditor_form", string.Empty)
     };
   }
 

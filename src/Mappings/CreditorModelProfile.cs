@@ -2,6 +2,12 @@ using AutoMapper;
 using MyApp.Creditors.StdFormPlugin.Data.Models;
 using MyApp.Domain.Entities;
 using MyApp.Creditors.StdFormPlugin.Data.Requests;
+using MyApp.Application.Features.BancFeatures.Projections;
+using MyApp.Application.Features.FormaPagoFeatures.Projections;
+using MyApp.Application.Features.ModalitatIvaFeatures.Projections;
+using MyApp.Application.Features.MonedaFeatures.Projections;
+using MyApp.Application.Features.PaisFeatures.Projections;
+using MyApp.Application.Features.SiiIdTypeFeatures.Projections;
 
 namespace MyApp.Creditors.StdFormPlugin.Mappings
 {
@@ -18,6 +24,12 @@ namespace MyApp.Creditors.StdFormPlugin.Mappings
         {
             // Entity to Model
             CreateMap<Creditor, CreditorModel>();
+            CreateMap<Pais, PaisMinimalRes>();
+            CreateMap<Moneda, MonedaMinimalRes>();
+            CreateMap<FormaPago, FormaPagoMinimalRes>();
+            CreateMap<ModalitatIva, ModalitatIvaMinimalRes>();
+            CreateMap<Banc, BancMinimalRes>();
+            CreateMap<SiiIdType, SiiIdTypeMinimalRes>();
 
             // Model To Request 
             CreateMap<CreditorModel, AltaCreditorReq>();

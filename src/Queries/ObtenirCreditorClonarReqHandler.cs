@@ -1,5 +1,5 @@
 using AutoMapper;
-using DevExpress.Blazor.Internal;
+using MyApp.Common.Extensions;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Localization;

@@ -1,7 +1,6 @@
 using MyApp.Application.Features.BancEmpreFeatures.Projections;
 using MyApp.Common;
 using MyApp.Common.Enums;
-using MyApp.Core.Extensions;
 using MyApp.Creditors.StdFormPlugin.Data.Models;
 using MyApp.Creditors.StdSharedPlugin.App.Translations;
 using MyApp.Application.Features.FormaPagoFeatures.Projections;

@@ -1,7 +1,6 @@
 using Dotnetsvcs.DbCtx.Abstractions;
 using FluentValidation;
 using Microsoft.Extensions.Localization;
-using MyApp.Application.Abstractions.BlazorData;
 using MyApp.Common;
 using MyApp.Creditors.StdFormPlugin.Data.Requests;
 using MyApp.Creditors.StdSharedPlugin.App.Translations;
