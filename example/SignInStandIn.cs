@@ -1,0 +1,22 @@
+// Sign-in stand-in of the example host, in place of the product's sign-in service: every request
+// is signed in as one user, whose roles come from the setting SignInStandIn:Roles (default "User").
+using System.Security.Claims;
+using System.Text.Encodings.Web;
+using Microsoft.AspNetCore.Authentication;
+using Microsoft.Extensions.Options;
+
+namespace MyApp.Example;
+
+public class SignInStandIn(IOptionsMonitor<AuthenticationSchemeOptions> options, ILoggerFactory logger, UrlEncoder encoder, IConfiguration configuration)
+    : AuthenticationHandler<AuthenticationSchemeOptions>(options, logger, encoder)
+{
+    public const string Scheme = "SignInStandIn";
+
+    protected override Task<AuthenticateResult> HandleAuthenticateAsync()
+    {
+        var roles = (configuration["SignInStandIn:Roles"] ?? "User").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+        var claims = roles.Select(role => new Claim(ClaimTypes.Role, role)).Append(new Claim(ClaimTypes.Name, "usuari"));
+        var principal = new ClaimsPrincipal(new ClaimsIdentity(claims, Scheme));
+        return Task.FromResult(AuthenticateResult.Success(new AuthenticationTicket(principal, Scheme)));
+    }
+}
