@@ -15,8 +15,8 @@ namespace MyApp.Creditors.StdFormPlugin.Data.Models;
 
 /// <summary>
 /// The creditor that the form edits: the stored fields and the objects its lists bind to. Setting
-/// an object sets its code; a null object leaves the code as it is, so a code whose object was
-/// not loaded is kept.
+/// an object sets its code; a null object, or the empty one that a load gives for a code with no
+/// row, leaves the code as it is, so a code whose object was not loaded is kept.
 /// </summary>
 public class CreditorModel : CreditorRootModel
 {
@@ -73,7 +73,7 @@ public class CreditorModel : CreditorRootModel
     public BancEmpreMinimalRes? BancPrevist
     {
         get => _bancPrevist;
-        set { _bancPrevist = value; if (value is not null) CodiBancPrevist = value.CodiBancEmpresa; }
+        set { _bancPrevist = value; if (value is { CodiBancEmpresa: > 0 }) CodiBancPrevist = value.CodiBancEmpresa; }
     }
 
     public BancMinimalRes? Banc
@@ -91,7 +91,7 @@ public class CreditorModel : CreditorRootModel
     public SiiIdTypeMinimalRes? SiiIdType
     {
         get => _siiIdType;
-        set { _siiIdType = value; if (value is not null) CodiSiiIdType = value.CodiSiiIdType; }
+        set { _siiIdType = value; if (!string.IsNullOrEmpty(value?.CodiSiiIdType)) CodiSiiIdType = value.CodiSiiIdType; }
     }
 
     public ClasseTercerTypeWrapper? ClasseCreditor
