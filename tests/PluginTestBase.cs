@@ -97,7 +97,7 @@ public abstract class PluginTestBase : IDisposable
         BicSepa = "VALLESBBXXX"
     };
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         (_services.IsValueCreated ? _services.Value as IDisposable : null)?.Dispose();
         SqliteConnection.ClearAllPools();
