@@ -22,7 +22,7 @@ builder.Services.AddDbContextFactory<ExtendedAppDbContext>(options => options.Us
 builder.Services.AddScoped<AdsToastService>();
 builder.Services.AddScoped<ICreditorGridPageState, CreditorGridPageState>();
 builder.Services.AddSingleton<INavigationPlugin, HtmlFragmentNavigationPlugin>();
-builder.Services.AddAuthentication(SignInStandIn.Scheme).AddScheme<AuthenticationSchemeOptions, SignInStandIn>(SignInStandIn.Scheme, null);
+builder.Services.AddAuthentication(SignInStandIn.SchemeName).AddScheme<AuthenticationSchemeOptions, SignInStandIn>(SignInStandIn.SchemeName, null);
 builder.Services.AddAuthorization();
 builder.Services.AddCascadingAuthenticationState();
 

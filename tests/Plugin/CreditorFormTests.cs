@@ -67,9 +67,9 @@ public class CreditorFormTests : PluginTestBase
     }
 
     [Fact]
-    public void Clonar_OpensACopyWithNoCode_AndSavingItMakesASecondCreditor()
+    public async Task Clonar_OpensACopyWithNoCode_AndSavingItMakesASecondCreditor()
     {
-        var id = Send(NouCreditor(60)).Result.Data!.Id;
+        var id = (await Send(NouCreditor(60))).Data!.Id;
 
         var cut = Obre($"creditor_form/{id}?clone=true", id);
         Assert.Equal("Clonar creditor", cut.Find(".toolbar-title").TextContent);
@@ -82,9 +82,9 @@ public class CreditorFormTests : PluginTestBase
     }
 
     [Fact]
-    public void Eliminar_AsksInItsPopup_NoKeepsTheCreditor_SiDeletesItAndLeaves()
+    public async Task Eliminar_AsksInItsPopup_NoKeepsTheCreditor_SiDeletesItAndLeaves()
     {
-        var id = Send(NouCreditor(70)).Result.Data!.Id;
+        var id = (await Send(NouCreditor(70))).Data!.Id;
         var cut = Obre($"creditor_form/{id}", id);
 
         cut.Find("button[name=Eliminar]").Click();
@@ -99,9 +99,9 @@ public class CreditorFormTests : PluginTestBase
     }
 
     [Fact]
-    public void Tancar_LeavesAtOnceWithoutChanges_AndAsksFirstWithThem()
+    public async Task Tancar_LeavesAtOnceWithoutChanges_AndAsksFirstWithThem()
     {
-        var id = Send(NouCreditor(80)).Result.Data!.Id;
+        var id = (await Send(NouCreditor(80))).Data!.Id;
         var uri = $"creditor_form/{id}";
         var cut = Obre(uri, id);
 
