@@ -12,6 +12,7 @@ using MyApp.NavigationPlugin.Abstractions;
 using MyAppExt.Db.Contexts;
 
 var builder = WebApplication.CreateBuilder(args);
+builder.WebHost.UseStaticWebAssets();
 
 builder.Host.UseServiceProviderFactory(new AutofacServiceProviderFactory());
 builder.Host.ConfigureContainer<ContainerBuilder>(container => container.RegisterModule<PluginModule>());

@@ -4,9 +4,9 @@ using MyApp.Domain.Entities;
 namespace MyAppExt.Db.Contexts;
 
 /// <summary>
-/// The creditors and the lookup tables they point at. A creditor's codes are plain columns: no
-/// foreign key is declared, so placeholder and empty codes save, and a navigation stays null when
-/// no row has its code.
+/// The creditors and the lookup tables they point at. Every navigation is optional, and the host's
+/// connection leaves foreign keys unenforced (SQLite: "Foreign Keys=False"), so placeholder and
+/// empty codes save, and a navigation stays null when no row has its code.
 /// </summary>
 public class ExtendedAppDbContext : DbContext
 {
