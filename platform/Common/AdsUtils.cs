@@ -11,14 +11,14 @@ public static class AdsUtils
         var middle = value[1..8];
         var control = value[8];
 
-        if (char.IsAsciiDigit(first) || "XYZ".Contains(first))
+        if (char.IsAsciiDigit(first) || "XYZKLM".Contains(first))
         {
-            var number = "XYZ".Contains(first) ? "XYZ".IndexOf(first) + middle : first + middle;
+            var number = "XYZ".Contains(first) ? "XYZ".IndexOf(first) + middle : "KLM".Contains(first) ? middle : first + middle;
             return number.All(char.IsAsciiDigit)
                 && control == "TRWAGMYFPDXBNJZSQVHLCKE"[int.Parse(number) % 23];
         }
 
-        if (!"ABCDEFGHJKLMNPQRSUVW".Contains(first) || !middle.All(char.IsAsciiDigit)) return false;
+        if (!"ABCDEFGHJNPQRSUVW".Contains(first) || !middle.All(char.IsAsciiDigit)) return false;
         var sum = 0;
         for (var i = 0; i < 7; i++)
         {
@@ -27,7 +27,7 @@ public static class AdsUtils
         }
         var controlDigit = (10 - sum % 10) % 10;
         var controlLetter = "JABCDEFGHI"[controlDigit];
-        if ("PQRSNWK".Contains(first)) return control == controlLetter;
+        if ("PQRSNW".Contains(first)) return control == controlLetter;
         if ("ABEH".Contains(first)) return control == (char)('0' + controlDigit);
         return control == controlLetter || control == (char)('0' + controlDigit);
     }

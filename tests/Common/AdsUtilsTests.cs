@@ -9,12 +9,14 @@ public class AdsUtilsTests
     [InlineData("x1234567l")]
     [InlineData("B12345674")]
     [InlineData("P1234567D")]
+    [InlineData("K1234567L")]
     public void ValidaCifONif_ValidIds_ReturnsTrue(string id) => Assert.True(AdsUtils.ValidaCifONif(id));
 
     [Theory]
     [InlineData("12345678A")]
     [InlineData("B12345675")]
     [InlineData("1234567Z")]
+    [InlineData("M12345674")]
     public void ValidaCifONif_InvalidIds_ReturnsFalse(string id) => Assert.False(AdsUtils.ValidaCifONif(id));
 
     [Theory]
