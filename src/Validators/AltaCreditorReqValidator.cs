@@ -30,13 +30,13 @@ public class AltaCreditorReqValidator : AbstractValidator<AltaCreditorReq>
         // fail, whatever the message text says.
         RuleFor(request => request.Cif)
             .Length(9)
-            .When(x => x.Cif.Any() && x.CodiPais == "ES")
+            .When(x => !string.IsNullOrEmpty(x.Cif) && x.CodiPais == "ES")
             .WithMessage(x => localizer["CIF ha de tenir màxim 9 caràcters"]);
         // The checksum check runs only at exactly 9 characters, so a wrong length reports the
         // length error alone.
         RuleFor(request => request.Cif)
             .Must(x => AdsUtils.ValidaCifONif(x))
-            .When(model => model.CodiPais == "ES" && model.Cif.Count() == 9)
+            .When(model => model.CodiPais == "ES" && model.Cif?.Length == 9)
             .WithMessage(x => localizer["CIF/NIF invàlid"]);
         RuleFor(request => request.CodiPais)
             .Must(x => !string.IsNullOrWhiteSpace(x))

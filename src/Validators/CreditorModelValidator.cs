@@ -29,11 +29,11 @@ public class CreditorModelValidator : AbstractValidator<CreditorModel>
         // Spanish tax IDs must be exactly 9 characters. An empty Cif skips this rule, and the
         // 20-character cap above still applies to other countries.
         this.RuleFor(request => request.Cif)
-            .Length(9).When(x => x.Cif.Any() && x.CodiPais == "ES").WithMessage(x => localizer["CIF ha de tenir màxim 9 caràcters"]);
+            .Length(9).When(x => !string.IsNullOrEmpty(x.Cif) && x.CodiPais == "ES").WithMessage(x => localizer["CIF ha de tenir màxim 9 caràcters"]);
         // The check-digit validation only runs once the length is exactly 9, so a wrong-length ID
         // gets the length message instead of "invalid".
         this.RuleFor(request => request.Cif)
-            .Must(cif => AdsUtils.ValidaCifONif(cif)).When(model => model.CodiPais == "ES" && model.Cif.Count() == 9).WithMessage(x => localizer["CIF/NIF invàlid"]);
+            .Must(cif => AdsUtils.ValidaCifONif(cif)).When(model => model.CodiPais == "ES" && model.Cif?.Length == 9).WithMessage(x => localizer["CIF/NIF invàlid"]);
         this.RuleFor(request => request.Pais)
             .Must(x => x is not null).WithMessage(x => localizer["País és un camp obligatori!"]);
         this.RuleFor(request => request.PaisBanc)

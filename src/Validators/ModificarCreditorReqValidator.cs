@@ -20,11 +20,11 @@ public class ModificarCreditorReqValidator : AbstractValidator<ModificarCreditor
 
         RuleFor(request => request.Cif).MaximumLength(20).WithMessage(x => localizer["CIF ha de tenir màxim 20 caràcters"]);
         // The exact 9-character length applies only when the country is "ES" and Cif is non-empty,
-        // so other countries keep just the 20-character cap; Cif.Any() needs a non-null Cif.
-        RuleFor(request => request.Cif).Length(9).When(x=> x.Cif.Any() && x.CodiPais == "ES" ).WithMessage(x => localizer["CIF ha de tenir màxim 9 caràcters"]);
+        // so other countries keep just the 20-character cap; a null Cif counts as empty.
+        RuleFor(request => request.Cif).Length(9).When(x=> !string.IsNullOrEmpty(x.Cif) && x.CodiPais == "ES" ).WithMessage(x => localizer["CIF ha de tenir màxim 9 caràcters"]);
         // The checksum runs only on a 9-character Spanish Cif, so a wrong length reports the
         // length error alone instead of also reporting "CIF/NIF invàlid".
-        RuleFor(request => request.Cif).Must((x) => AdsUtils.ValidaCifONif(x)).When(model => model.CodiPais =="ES" && model.Cif.Count() == 9).WithMessage(x => localizer["CIF/NIF invàlid"]);
+        RuleFor(request => request.Cif).Must((x) => AdsUtils.ValidaCifONif(x)).When(model => model.CodiPais =="ES" && model.Cif?.Length == 9).WithMessage(x => localizer["CIF/NIF invàlid"]);
         RuleFor(request => request.CodiPais).Must(x => !string.IsNullOrWhiteSpace(x)).WithMessage(x => localizer["País és un camp obligatori!"]);      
 
         RuleFor(request => request.CodiPaisBanc).Must(x => !string.IsNullOrWhiteSpace(x)).WithMessage(x => localizer["Pais banc és un camp obligatori!"]);

@@ -52,6 +52,7 @@ public class CreditorRulesTests : PluginTestBase
         { m => m.NomFiscal = new string('x', 41), "Nom fiscal ha de tenir màxim 40 caràcters", "Nom fiscal ha de tenir màxim 40 caràcters" },
         { m => m.Cif = "B1234567", "CIF ha de tenir màxim 9 caràcters", "CIF ha de tenir màxim 9 caràcters" },
         { m => m.Cif = CifIncorrecte, "CIF/NIF invàlid", "CIF/NIF invàlid" },
+        { m => m.Cif = null, null, null },
         { m => { m.Cif = CifIncorrecte; m.Pais = new PaisMinimalRes { CodiPais = "FR" }; }, null, null },
         { m => m.CodiIbanNormalitzat = Iban92, "Dígit control IBAN SEPA invalid.", null },
         { m => { m.CodiIbanNormalitzat = Iban92; m.FormaPago = new FormaPagoMinimalRes { CodiFormaPago = "CMP", TipusEfecteCobrament = TipusEfecteCobramentEnum.NoCobramentAmpare }; }, null, null },
