@@ -108,7 +108,7 @@ public class CreditorFormController : ICreditorFormController
         }
     }
 
-    public Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id) => _facade.ValiadRegistreExisteixPerSessioAsync(id);
+    public Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id) => _facade.ValidaRegistreExisteixPerSessioAsync(id);
 
     public bool GetIsCodiReadOnly() => _formAction == FormAction.Update;
 

@@ -50,7 +50,7 @@ public class CreditorFormFacade : ICreditorFormFacade
     }
 
     #region master
-    public async Task<bool> ValiadRegistreExisteixPerSessioAsync(Guid id)
+    public async Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id)
     {
         await using var ctx = _dbCtxWrapperFactory.Create();
         return await ctx.Set<Creditor>().AnyAsync(c => c.Id == id && c.CodiEmpresa == _codiEmpresa);

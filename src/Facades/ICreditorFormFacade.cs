@@ -25,7 +25,7 @@ public interface ICreditorFormFacade :
     IEliminarFormFacade<EliminarCreditorRes, CreditorModel>
 {
     #region master    
-    Task<bool> ValiadRegistreExisteixPerSessioAsync(Guid id);
+    Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id);
     #endregion
 
     #region init Models
