@@ -1,4 +1,5 @@
 using MyApp.Common.Enums;
+using MyApp.Creditors.StdFormPlugin.Controllers;
 using MyApp.Domain.Entities;
 using MyAppExt.Db.Contexts;
 
@@ -35,8 +36,8 @@ public static class SeedData
             new Compte { CodiEmpresa = codiEmpresa, CodiCompte = "400000001", NomCompte = "Proveïdors nacionals" },
             new Compte { CodiEmpresa = codiEmpresa, CodiCompte = "400000002", NomCompte = "Proveïdors estrangers" },
             new Compte { CodiEmpresa = codiEmpresa, CodiCompte = "430000001", NomCompte = "Clients" },
-            new Parametre { CodiParametre = 1, Valor = "S" },
-            new Parametre { CodiParametre = 2, Valor = "400" });
+            new Parametre { CodiParametre = CreditorFormController.CodiParametreModulSii, Valor = "S" },
+            new Parametre { CodiParametre = CreditorFormController.CodiParametreCompteCreditors, Valor = "400" });
         await db.SaveChangesAsync();
     }
 }
